@@ -20,7 +20,8 @@ public static class Crossing {
 
     /// <summary>
     /// Empties the scene and builds it anew: the objects that the scripts look up by name, with their
-    /// components, parents and the fields that the Inspector would set.
+    /// components, parents and the fields that the Inspector would set. A first frame of no time then
+    /// starts every script before the player's first command.
     /// </summary>
     public static void Load () {
         Host.Clear ();
@@ -63,6 +64,7 @@ public static class Crossing {
         Make ("SignalForPedestrian2", signal, typeof (SignalTrigger2));
         Walker ("Walker1", "Destination1", -1);
         Walker ("Walker2", "Destination2", 1);
+        Host.Frame (0);
     }
 
     static GameObject Make (string name, GameObject parent, params Type[] components) {

@@ -19,7 +19,6 @@ public class CrossingTests {
         foreach (var field in atStart)
             field.Key.SetValue (null, field.Value);
         Crossing.Load ();
-        Do ("frame 1 0");
     }
 
     static void Do (params string[] lines) {
