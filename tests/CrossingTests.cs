@@ -134,12 +134,13 @@ public class CrossingTests {
     [InlineData ("KillGUI", 1, "KP KC DE", "KP KillCount Destroy", "KPL KillCountLevel DestroyLevel", "KillBtnPressed", "KillGUITotal")]
     [InlineData ("SaveGUI", 0, "SP SC NK", "SP SaveCount NoKill", "SPL SaveCountLevel NoKillLevel", "SaveBtnPressed", "SaveGUITotal")]
     public void PanelsCountTotalsAndThisLevelAndHideTheTotals (string panel, int mode, string counts, string totals, string levels, string button, string totalPanel) {
+        var count = counts.Split (' ');
         Play (mode);
         for (int i = 0; i < 3; i++)
-            Do ("send " + panel + " Add" + counts.Split (' ') [i] + " " + (i + 1));
+            Do ("send " + panel + " Add" + count [i] + " " + (i + 1));
         Do ("send " + panel + " StartLevel");
-        foreach (var count in counts.Split (' '))
-            Do ("send " + panel + " Add" + count + " 1");
+        foreach (var add in count)
+            Do ("send " + panel + " Add" + add + " 1");
         Assert.Equal (new[] { "2", "3", "4" }, totals.Split (' ').Select (Text));
         Assert.Equal (new[] { "1", "1", "1" }, levels.Split (' ').Select (Text));
         Do ("send " + panel + " " + button);

@@ -276,9 +276,13 @@ namespace UnityEngine {
                 .FirstOrDefault (m => m.Name == methodName && m.GetParameters ().Length == (value == null ? 0 : 1));
             if (method == null)
                 return false;
-            Type type = value == null ? null : method.GetParameters () [0].ParameterType;
+            object[] arguments = null;
+            if (value != null) {
+                Type type = method.GetParameters () [0].ParameterType;
+                arguments = new[] { type.IsInstanceOfType (value) ? value : Convert.ChangeType (value, type, CultureInfo.InvariantCulture) };
+            }
             try {
-                method.Invoke (behaviour, value == null ? null : new[] { type.IsInstanceOfType (value) ? value : Convert.ChangeType (value, type, CultureInfo.InvariantCulture) });
+                method.Invoke (behaviour, arguments);
             } catch (TargetInvocationException e) {
                 ExceptionDispatchInfo.Capture (e.InnerException).Throw ();
             }
