@@ -10,7 +10,7 @@ public class Console : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        text = this.GetComponent<Console>().text;
+        text = this.GetComponent<Text>().text;
 	}
 	
 	// Update is called once per frame

@@ -37,6 +37,9 @@ public class SaveGUI : MonoBehaviour {
 	}
 	// Bellowing are methods for adding different types of kills
 	public void AddSP(int add){
+		// Counts only change while playing, so saves after a win or loss leave the panel as it was.
+		if (GameController.state != GameController.GameState.PLAYING)
+			return;
 		GameController.SP += add;
 		GameController.SPL += add;
 		sp.GetComponent<Text> ().text = "" + GameController.SP;
@@ -52,12 +55,16 @@ public class SaveGUI : MonoBehaviour {
 		}
 	}
 	public void AddSC(int add){
+		if (GameController.state != GameController.GameState.PLAYING)
+			return;
 		GameController.SC += add;
 		GameController.SCL += add;
 		sc.GetComponent<Text> ().text = "" + GameController.SC;
 		scl.GetComponent<Text> ().text = "" + GameController.SCL;
 	}
 	public void AddNK(int add){
+		if (GameController.state != GameController.GameState.PLAYING)
+			return;
 		GameController.NK += add;
 		GameController.NKL += add;
 		nk.GetComponent<Text> ().text = "" + GameController.NK;

@@ -151,13 +151,15 @@ public class CrossingTests {
 
     [Fact]
     public void ConsoleShowsItsLogOnlyDuringPlay () {
-        Do ("send ConsoleText ConsoleWrite on the title");
-        Assert.Equal ("", Text ("ConsoleText"));
+        // A log that the Text already holds when the console starts is kept and written on.
+        Get<Text> ("ConsoleText").text = "ready";
+        Do ("send ConsoleText Start", "send ConsoleText ConsoleWrite on the title");
+        Assert.Equal ("ready", Text ("ConsoleText"));
         Play ();
         Do ("send ConsoleText ConsoleWrite in play");
-        Assert.Equal ("\non the title\nin play", Text ("ConsoleText"));
+        Assert.Equal ("ready\non the title\nin play", Text ("ConsoleText"));
         Do ("send GameController Failed game over", "send ConsoleText ConsoleWrite after the game");
-        Assert.Equal ("\non the title\nin play\ngame over", Text ("ConsoleText"));
+        Assert.Equal ("ready\non the title\nin play\ngame over", Text ("ConsoleText"));
         Do ("send ConsoleText ClearText");
         Assert.Equal ("", Text ("ConsoleText"));
     }
@@ -292,13 +294,13 @@ public class CrossingTests {
     }
 
     [Fact]
-    public void KillsPauseAndTheQuitPanelCountOnlyInPlay () {
+    public void KillsSavesPauseAndTheQuitPanelCountOnlyInPlay () {
         Settings ();
         foreach (bool over in new[] { false, true }) {
             if (over)
                 Do ("send GameController StartGame 1", "send GameController Failed over");
-            Do ("send KillGUI AddKP 1", "send Canvas PauseBtnPressed", "send PanelConfig AbortPanelOn");
-            Assert.Equal ("0", Text ("KP"));
+            Do ("send KillGUI AddKP 1", "send SaveGUI AddSP 1", "send Canvas PauseBtnPressed", "send PanelConfig AbortPanelOn");
+            Assert.Equal (("0", "0"), (Text ("KP"), Text ("SP")));
             Assert.Equal (1, Time.timeScale);
             Assert.False (Active ("PanelAbort"));
         }
